@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using DG.Tweening;
+
+public class DontDestroy : MonoBehaviour {
+
+	void Start () {
+        DontDestroyOnLoad(gameObject);
+    }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HideUICanvasOnStart : MonoBehaviour
+{
+    private void Start()
+    {
+        UIInterfaceController.Instance.HideMainCanvas();
+    }
+}

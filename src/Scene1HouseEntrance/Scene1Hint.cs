@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Scene1HouseEntrance
+{
+    public class Scene1Hint : GlobalScripts.HintButton
+    {
+        public GameObject arrow;
+
+        public int hintSubnumber;
+
+        float timer;
+
+        bool timerActive;
+
+        public List<GameObject> changeHintObjects;
+
+        protected override void Start()
+        {
+            base.Start();
+
+            hintSubnumber = PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint");
+
+            changeHintObjects[0].GetComponent<OnColliderClickCheckpointChange>().OnReact += HideArrow;
+        }
+
+        void Update()
+        {
+            if (timerActive)
+            {
+                timer += Time.deltaTime;
+
+                if (timer > 3)
+                {
+                    timer = 0;
+                    arrow.SetActive(false);
+                    timerActive = false;
+                }
+            }
+        }
+
+        protected override void ShowHint()
+        {
+            switch (hintSubnumber)
+            {
+                case 0:
+                    ShowArrowAnim(arrow.GetComponent<Animation>().GetClip("Hint1Anim"));
+                    break;
+                case 1:
+                    ShowArrowAnim(arrow.GetComponent<Animation>().GetClip("Hint2Anim"));
+                    break;
+                case 2:
+                    GlobalScripts.GlobalSayPhrase.Instance.SayPhrase("Scene1Hint1");
+                    break;
+                case 3:
+                    ShowArrowAnim(arrow.GetComponent<Animation>().GetClip("Hint3Anim"));
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        void ShowArrowAnim(AnimationClip clip)
+        {
+            timerActive = true;
+            arrow.SetActive(true);
+            arrow.GetComponent<Animation>().clip = clip;
+            arrow.GetComponent<Animation>().Play();
+        }
+
+        public void HideArrow()
+        {
+
+            timer = 0;
+            arrow.SetActive(false);
+            timerActive = false;
+        }
+    }
+}
