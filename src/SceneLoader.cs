@@ -28,7 +28,7 @@ public class SceneLoader : MonoBehaviour
             OnSceneWasLoaded();
     }
 
-    public void LoadLastOrDefaultScene(string defaultSceneName, float minimalDelay)
+    public void LoadLastOrDefaultScene(string defaultSceneName, float minimalDelay = 0f)
     {
         if (PlayerPrefs.HasKey(LAST_SCENE_PREF_KEY))
         {

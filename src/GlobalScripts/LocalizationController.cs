@@ -2,7 +2,6 @@ using UnityEngine;
 
 using UnityEngine.SceneManagement;
 using SmartLocalization;
-using SmartLocalization.LanguageChangeEvent;
 
 namespace GlobalScripts
 {

@@ -1,0 +1,6 @@
+public enum CheckpointCheckTime
+{
+    Both,
+    OnStartScene,
+    OnCheckpointValueChanged
+}

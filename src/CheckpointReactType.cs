@@ -1,0 +1,9 @@
+public enum CheckpointReactType
+{
+    EnableWhenTrueDisableWhenFalse,
+    DisableWhenTrueEnableWhenFalse,
+    OnlyEnableWhenTrue,
+    OnlyDisableWhenFalse,
+    OnlyEnableWhenFalse,
+    OnlyDisableWhenTrue
+}

@@ -1,0 +1,6 @@
+public enum ChemicalPotions
+{
+    GREEN,
+    ORANGE,
+    BROWN
+}

@@ -1,0 +1,13 @@
+namespace GarriLin
+{
+    public enum AvailableLangs
+    {
+        en,
+        ru,
+        de,
+        es,
+        pt,
+        fr,
+        cn
+    }
+}

@@ -1,0 +1,9 @@
+namespace GlobalScripts
+{
+    public enum Hints
+    {
+        PazzleBox,
+        Schedule,
+        CarPuzzle
+    }
+}

@@ -1,0 +1,4 @@
+public interface IBeforeEndDrag
+{
+    void BeforeEndDrag();
+}

@@ -1,0 +1,4 @@
+public interface IBeginColliderDrag
+{
+    void OnBeginColliderDrag();
+}

@@ -1,0 +1,4 @@
+public interface IEndColliderDrag
+{
+    void OnEndColliderDrag();
+}

@@ -1,0 +1,4 @@
+public interface IItemReactable
+{
+    void ReactWithItem(string key);
+}

@@ -1,0 +1,5 @@
+public enum InventoryItemAction
+{
+    ADD,
+    REMOVE
+}

@@ -1,0 +1,6 @@
+public enum LockCellState
+{
+    LOCK,
+    STOP,
+    MOVE
+}

@@ -1,0 +1,8 @@
+namespace Scene13Cell
+{
+    public enum Knobs
+    {
+        Left,
+        Right
+    }
+}
