@@ -28,7 +28,7 @@ public class AnimationOnClick : MonoBehaviour, IPointerDownHandler
             LoadState();
         }
 
-        if (animationPlayed)
+        if (animationPlayed && animationPlayedDelegate != null)
         {
             animationPlayedDelegate();
         }
@@ -51,7 +51,7 @@ public class AnimationOnClick : MonoBehaviour, IPointerDownHandler
             yield return null;
         }
 
-        animationPlayedDelegate();
+        if (animationPlayedDelegate != null) animationPlayedDelegate();
         animationPlayed = true;
         SaveState();
     }

@@ -142,13 +142,17 @@ namespace UnityEngine
             else if (!wasActive && activeInHierarchy) Engine.Activate(this);
         }
 
+        // Types whose required components are being added, so that a cycle of them adds each once.
+        private static readonly List<Type> adding = new List<Type>();
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
             if (type == typeof(Transform) || type == typeof(RectTransform)) return transform;
+            adding.Add(type);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var needed in req.Types)
-                    if (!needed.IsAbstract && !needed.IsInterface && GetComponent(needed) == null) AddComponent(needed);
+                    if (!needed.IsAbstract && !needed.IsInterface && GetComponent(needed) == null && !adding.Contains(needed)) AddComponent(needed);
+            adding.Remove(type);
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             Engine.FillSerializedDefaults(c);

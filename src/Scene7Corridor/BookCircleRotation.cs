@@ -31,7 +31,7 @@ namespace Scene7Corridor
             {
                 transform.rotation =
                     Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(targetRotation), 2);
-                if (targetRotation.z > 360)
+                if (targetRotation.z >= 360)
                 {
                     targetRotation -= new Vector3(0, 0, 360);
                 }
