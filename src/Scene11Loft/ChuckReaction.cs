@@ -25,7 +25,7 @@ namespace Scene11Loft
             {
                 yield return null;
             }
-            onAction();
+            if (onAction != null) onAction();
             wireBare.GetComponent<LocalSceneCheckpointChangeObject>().ChangeChekpoint();
             wireWithChuck.GetComponent<LocalSceneCheckpointChangeObject>().ChangeChekpoint();
             gameObject.SetActive(false);
