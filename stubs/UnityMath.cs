@@ -161,11 +161,6 @@ namespace UnityEngine
             get { return new Vector3(0f, 1f, 0f); }
         }
 
-        public static Vector3 down
-        {
-            get { return new Vector3(0f, -1f, 0f); }
-        }
-
         public static Vector3 left
         {
             get { return new Vector3(-1f, 0f, 0f); }
@@ -618,68 +613,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Float math helpers, in degrees where angles are concerned.</summary>
+    /// <summary>Float math helpers.</summary>
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
-
-        public static float Sin(float f)
-        {
-            return (float)Math.Sin(f);
-        }
-
-        public static float Cos(float f)
-        {
-            return (float)Math.Cos(f);
-        }
-
-        public static float Sqrt(float f)
-        {
-            return (float)Math.Sqrt(f);
-        }
-
-        public static float Abs(float f)
-        {
-            return Math.Abs(f);
-        }
-
-        public static int Abs(int value)
-        {
-            return Math.Abs(value);
-        }
-
-        public static float Min(float a, float b)
-        {
-            return a < b ? a : b;
-        }
-
-        public static int Min(int a, int b)
-        {
-            return a < b ? a : b;
-        }
-
-        public static float Max(float a, float b)
-        {
-            return a > b ? a : b;
-        }
-
-        public static int Max(int a, int b)
-        {
-            return a > b ? a : b;
-        }
-
         public static float Clamp(float value, float min, float max)
-        {
-            if (value < min)
-            {
-                return min;
-            }
-            return value > max ? max : value;
-        }
-
-        public static int Clamp(int value, int min, int max)
         {
             if (value < min)
             {
@@ -697,40 +634,6 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t)
         {
             return a + (b - a) * Clamp01(t);
-        }
-
-        // Moves by at most maxDelta and never overshoots the target.
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Math.Abs(target - current) <= maxDelta)
-            {
-                return target;
-            }
-            return current + Math.Sign(target - current) * maxDelta;
-        }
-
-        // Halves go to the even neighbour: Round(2.5f) is 2, Round(3.5f) is 4.
-        public static float Round(float f)
-        {
-            return (float)Math.Round(f);
-        }
-
-        // Halves go to the even neighbour, as in Round.
-        public static int RoundToInt(float f)
-        {
-            return (int)Math.Round(f);
-        }
-
-        public static int FloorToInt(float f)
-        {
-            return (int)Math.Floor(f);
-        }
-
-        // Equal within a millionth of the larger magnitude (or a tiny absolute amount near 0).
-        public static bool Approximately(float a, float b)
-        {
-            float tolerance = Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-            return Math.Abs(b - a) < tolerance;
         }
     }
 
@@ -754,13 +657,6 @@ namespace UnityEngine
                 return minInclusive;
             }
             return (int)(generator.NextInt64(maxExclusive, minInclusive) + 1);
-        }
-
-        // A float between min and max, both ends included.
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            double t = generator.Next() / (double)(int.MaxValue - 1);
-            return (float)(minInclusive + (maxInclusive - (double)minInclusive) * t);
         }
     }
 }

@@ -134,13 +134,6 @@ namespace UnityEngine
             return PlayClip(clip);
         }
 
-        // Plays the clip added under that name, as Play() does. Returns false, and plays
-        // nothing, if there is none.
-        public bool Play(string animation)
-        {
-            return PlayClip(GetClip(animation));
-        }
-
         public void Stop()
         {
             playingClip = null;
@@ -221,7 +214,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Plays an audio clip. Nothing is heard: the source counts as playing for clip.length
-    /// seconds of game time (Time.time) from Play, or until Stop while loop is set.
+    /// seconds of game time (Time.time) from Play, or until Stop.
     /// </summary>
     public class AudioSource : Behaviour
     {
@@ -230,13 +223,9 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
 
-        public float volume { get; set; } = 1f;
-
-        public bool loop { get; set; }
-
         public bool isPlaying
         {
-            get { return playing && (loop || Time.time < endTime); }
+            get { return playing && Time.time < endTime; }
         }
 
         // Plays clip from its start, even if it was playing; does nothing without a clip.
@@ -257,7 +246,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A particle effect. Like a looping effect, it plays from Play until Stop.
+    /// A particle effect. Like a looping effect, it plays from Play on.
     /// </summary>
     public class ParticleSystem : Component
     {
@@ -266,11 +255,6 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
     }
 }

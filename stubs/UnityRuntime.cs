@@ -17,16 +17,9 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = 0.02f;
-        public static float fixedDeltaTime { get { return deltaTime; } }
-        public static float unscaledTime { get { return time; } }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float realtimeSinceStartup { get { return time; } }
-        public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
     }
 
     public class YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
@@ -68,7 +61,6 @@ namespace UnityEngine
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 
     internal static partial class Engine
@@ -154,7 +146,6 @@ namespace UnityEngine
         {
             invocations.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour owner, string method) { return invocations.Any(i => i.owner == (object)owner && i.method == method); }
 
         private static void RunInvokes()
         {
@@ -181,7 +172,6 @@ namespace UnityEngine
         /// <summary>One frame: Start, FixedUpdate and triggers, Update, Invoke, coroutines, destroys, scene loads.</summary>
         internal static void Step()
         {
-            Time.frameCount++;
             Time.time += Time.deltaTime;
             for (int pass = 0; pass < 10; pass++)
             {
@@ -282,7 +272,6 @@ namespace UnityEngine
             nextHandle = 2;
             ActiveName = "";
             Time.time = 0;
-            Time.frameCount = 0;
             SceneManager.ClearEvents();
             Input.Reset();
             PlayerPrefs.Reload();
@@ -301,7 +290,6 @@ namespace UnityEngine
         public static void Log(object message) { Write("", message); }
         public static void LogWarning(object message) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
-        public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
     }
 
     public enum RuntimePlatform { WindowsEditor, OSXPlayer, WindowsPlayer, LinuxPlayer, IPhonePlayer, Android }
@@ -352,7 +340,6 @@ namespace UnityEngine
             Debug.Log("Application.Quit");
             Engine.Quit = true;
         }
-        public static bool isPlaying { get { return true; } }
     }
 
     public static class PlayerPrefs
@@ -385,17 +372,11 @@ namespace UnityEngine
 
         private static void Set(string key, string value) { Values[key] = value; Save(); }
         public static void SetInt(string key, int value) { Set(key, "i" + value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, "f" + value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "s" + value); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue)
         {
             return Values.TryGetValue(key, out var v) && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
-        }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return Values.TryGetValue(key, out var v) && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
         }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
@@ -428,7 +409,6 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -438,21 +418,15 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; internal set; }
         public static Vector3 acceleration { get; internal set; }
         public static Touch[] touches { get; internal set; } = new Touch[0];
-        public static int touchCount { get { return touches.Length; } }
-        public static Touch GetTouch(int index) { return touches[index]; }
         internal static bool buttonDown;
-        internal static bool buttonHeld;
-        internal static bool buttonUp;
         public static bool GetMouseButtonDown(int button) { return button == 0 && buttonDown; }
-        public static bool GetMouseButton(int button) { return button == 0 && buttonHeld; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && buttonUp; }
-        internal static void EndFrame() { buttonDown = false; buttonUp = false; }
+        internal static void EndFrame() { buttonDown = false; }
         internal static void Reset()
         {
             mousePosition = Vector3.zero;
             acceleration = Vector3.zero;
             touches = new Touch[0];
-            buttonDown = buttonHeld = buttonUp = false;
+            buttonDown = false;
         }
     }
 
@@ -464,12 +438,9 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         public static Camera main
         {
@@ -595,9 +566,6 @@ namespace UnityEngine.SceneManagement
         private readonly int handle;
         internal Scene(int handle) { this.handle = handle; }
         public string name { get { return handle == Engine.ActiveHandle ? Engine.ActiveName : handle == Engine.DontDestroyHandle ? "DontDestroyOnLoad" : null; } }
-        public bool IsValid() { return handle != 0; }
-        public bool isLoaded { get { return handle == Engine.ActiveHandle; } }
-        public int buildIndex { get { return Engine.BuildList.IndexOf(name); } }
         public GameObject[] GetRootGameObjects()
         {
             int h = handle;
@@ -634,7 +602,6 @@ namespace UnityEngine.SceneManagement
         {
             Engine.PendingLoad = new AsyncOperation { sceneName = sceneName, framesWaited = 1 };
         }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(Engine.BuildList[sceneBuildIndex]); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {

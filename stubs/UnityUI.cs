@@ -46,16 +46,14 @@ namespace UnityEngine.Events
 namespace UnityEngine
 {
     /// <summary>
-    /// Settings for a UI object and its children: alpha (fades them), blocksRaycasts (whether
-    /// they can be hit by the pointer) and interactable. All start at 1 or true.
+    /// Settings for a UI object and its children: alpha (fades them) and blocksRaycasts (whether
+    /// they can be hit by the pointer). Both start at 1 or true.
     /// </summary>
     public class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
 
         public bool blocksRaycasts { get; set; } = true;
-
-        public bool interactable { get; set; } = true;
     }
 }
 
@@ -90,8 +88,7 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// A UI button. A click, delivered by the host, is onClick.Invoke(); interactable says
-    /// whether the button takes clicks, and starts true.
+    /// A UI button. A click, delivered by the host, is onClick.Invoke().
     /// </summary>
     public class Button : Behaviour
     {
@@ -99,8 +96,6 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : UnityEvent
         {
         }
-
-        public bool interactable { get; set; } = true;
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
     }
@@ -187,9 +182,6 @@ namespace UnityEngine.EventSystems
             : base(eventSystem)
         {
         }
-
-        // Screen position of the pointer, in pixels.
-        public Vector2 position { get; set; }
 
         // The object being dragged, during a drag and at its drop.
         public GameObject pointerDrag { get; set; }
