@@ -106,6 +106,7 @@ public class ChemicalMachine : MonoBehaviour
 
     private void Win()
     {
+        win = true;
         PlayerPrefs.SetInt("PoisonPickedUp", 1);
 
         if (OnSuccess != null)

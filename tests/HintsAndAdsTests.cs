@@ -387,6 +387,12 @@ public class HintsAndAdsTests : GameTest
         Click();
         Assert.Equal(1, Logged("Error. Check internet connection!"));
         Assert.Equal(0, Logged("ClickCounter = 1"));
+        Tap(h);
+        AdsDialogWindow.Instance.NoButton();
+        Click();
+        Click();
+        Assert.Equal(1, Logged("ClickCounter = 2"));
+        Assert.Equal(0, Logged("ShowInt"));
         EngineHost.SetNetwork(true);
         EngineHost.Run(10);
         Assert.Equal(1, Logged("AdsInitializing"));
@@ -394,7 +400,7 @@ public class HintsAndAdsTests : GameTest
         Click();
         Assert.Equal(1, Logged("InterOnClosed"));
         Click();
-        Assert.Equal(1, Logged("ClickCounter = 1"));
+        Assert.Equal(2, Logged("ClickCounter = 1"));
         MobileAds.FailLoads = true;
         EngineHost.Run(10);
         Assert.Equal(1, Logged("InterOnFailed"));
@@ -414,10 +420,10 @@ public class HintsAndAdsTests : GameTest
 
         EngineHost.Run(115);
         Click();
-        Assert.Equal(2, Logged("ClickCounter = 1"));
+        Assert.Equal(3, Logged("ClickCounter = 1"));
         EngineHost.StartScene("MainMenu");
         Click();
-        Assert.Equal(1, Logged("ClickCounter = 2"));
+        Assert.Equal(2, Logged("ClickCounter = 2"));
         MobileAds.FailLoads = true;
         ads.LoadBannerAd();
         Assert.Equal(1, Logged("BannerOnFailed"));

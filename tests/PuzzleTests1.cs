@@ -227,6 +227,7 @@ public class PuzzleTests1 : GameTest
             m = New<ChemicalMachine>(typeof(AudioSource));
             foreach (var f in new[] { "whiteSmoke", "greenSmoke" }) Set(m, f, New<ParticleSystem>());
             Set(m, "poisonButton", New<Button>());
+            foreach (var f in new[] { "successSound", "unsuccessSound" }) Set(m, f, Sound());
             Set(m, "winPanel", Make("Win"));
             Set(m, "ScorpionItemKey", "Scorpion");
             Set(m, "PoisonItemKey", "Poison");
@@ -261,6 +262,8 @@ public class PuzzleTests1 : GameTest
         Run(2.1f);
         Assert.True(Has("Poison") && !Has("Scorpion") && Local("LaboratoryGameCompleted"));
         Assert.True(lever.transform.rotation == Quaternion.identity);
+        Click(lever);
+        Assert.Same(Get<AudioClip>(m, "successSound"), m.GetComponent<AudioSource>().clip);
     }
 
     [Fact]

@@ -174,10 +174,13 @@ public class SceneHintTests : GameTest
         Shown(arrows, "Scene6_1Hint1");
         EngineHost.Run(3.1f);
         Assert.False(arrows.activeSelf);
-        Pick("Amulet");
+        React(2);
+        Press(1);
+        Press(0);
+        Assert.True(On(hint));
         Ask(hint);
         Assert.Equal("There is something odd about that picture.", said.text);
-        React(2);
+        Pick("Amulet");
         Assert.False(On(hint));
         Room("Scene6_1", build);
         Press(0);
@@ -309,6 +312,8 @@ public class SceneHintTests : GameTest
         Assert.True(hint.matchHintObject.GetComponent<Animation>().isPlaying);
         Assert.Equal(Vector3.one, hint.correctMatch.GetComponent<MatchesDragController>().startPos);
         matches.OpenBox();
+        Assert.False(On(hint));
+        Room("Scene9", build);
         Assert.False(On(hint));
     }
 

@@ -55,7 +55,7 @@ namespace GlobalScripts
                     Debug.Log("ClickCounter = " + clickCounter);
                     if (clickCounter >= needClicksToShowAds)
                     {
-                        if (interstitialAdObj.IsLoaded())
+                        if (interstitialAdObj != null && interstitialAdObj.IsLoaded())
                         {
                             Debug.Log("ShowInt");
                             ShowInterstitial();

@@ -45,7 +45,7 @@ namespace Scene6_1Basement
 
         public void ShowHintButton()
         {
-            if (!item1PickedUp && !item2PickedUp)
+            if (!(item1PickedUp && item2PickedUp))
             {
                 hintButton.SetActive(true);
             }

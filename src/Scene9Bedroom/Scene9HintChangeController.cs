@@ -35,7 +35,7 @@ namespace Scene9Bedroom
             //9
             changeHintObjects[9].GetComponent<MatchesGameController>().onOpenBox += MatchesWin;
     
-            if (hintButton.GetComponent<Scene9Hint>().HintSubnumber == 4)
+            if (hintButton.GetComponent<Scene9Hint>().HintSubnumber >= 4)
             {
                 hintButton.SetActive(false);
             }
