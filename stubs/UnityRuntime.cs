@@ -195,10 +195,16 @@ namespace UnityEngine
             ProcessSceneLoad();
         }
 
+        /// <summary>The enabled colliders of active objects: what triggers and casts can touch.</summary>
+        internal static IEnumerable<Collider2D> ActiveColliders()
+        {
+            return LiveObjects().Where(g => g.activeInHierarchy)
+                .SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled && !c.destroyed);
+        }
+
         private static void CheckTriggers()
         {
-            var colliders = LiveObjects().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled && !c.destroyed).ToList();
+            var colliders = ActiveColliders().ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -530,8 +536,7 @@ namespace UnityEngine
     {
         private static IEnumerable<Collider2D> Colliders(int layerMask)
         {
-            return Engine.LiveObjects().Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
-                .SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled && !c.destroyed)
+            return Engine.ActiveColliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0)
                 .OrderBy(c => c.transform.position.z).ToList();
         }
 
