@@ -28,7 +28,7 @@ public class AfterAutoAnimationSoundPlay : MonoBehaviour
     {
         if (sounds.Count != 0)
         {
-            GameObject go = Instantiate(new GameObject());
+            GameObject go = new GameObject();
 
             go.AddComponent<SoundProcess>();
             go.GetComponent<SoundProcess>().source = go.AddComponent<AudioSource>();

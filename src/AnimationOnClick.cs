@@ -59,9 +59,10 @@ public class AnimationOnClick : MonoBehaviour, IPointerDownHandler
     public void LoadState()
     {
         XmlSerializer serializer = new XmlSerializer(typeof(SaveItemDatabase));
-        FileStream fs = new FileStream(saveFilePath, FileMode.Open);
-        saveDatabase = serializer.Deserialize(fs) as SaveItemDatabase;
-        fs.Close();
+        using (FileStream fs = new FileStream(saveFilePath, FileMode.Open))
+        {
+            saveDatabase = serializer.Deserialize(fs) as SaveItemDatabase;
+        }
         foreach (SaveItemState item in saveDatabase.databaseList)
         {
             if (item.itemName == transform.name)
@@ -96,7 +97,12 @@ public class AnimationOnClick : MonoBehaviour, IPointerDownHandler
 
         if (File.Exists(saveFilePath))
         {
-            LoadState();
+            // Reads the saved entries without applying this object's old one, which would move it
+            // back.
+            using (FileStream savedFile = new FileStream(saveFilePath, FileMode.Open))
+            {
+                saveDatabase = serializer.Deserialize(savedFile) as SaveItemDatabase;
+            }
         }
         else
         {

@@ -8,7 +8,7 @@ public class KeyBulkAnimController : MonoBehaviour
         SimpleQuest.Instance.Inventory.OnItemRemoved += ShowAnimation;
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         SimpleQuest.Instance.Inventory.OnItemRemoved -= ShowAnimation;
     }

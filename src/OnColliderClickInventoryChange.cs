@@ -26,13 +26,14 @@ public class OnColliderClickInventoryChange : MonoBehaviour, IPointerDownHandler
         effect.GetComponent<DestroyAfterTime>().Init(1);
         
         if (!ignoreItemPickAnimation) StartCoroutine(AnimationProcess());
-        else if (GetComponent<OnColliderClickCheckpointChange>() != null)
+        else
         {
             foreach (var item in GetComponents<InventoryChangeObject>())
             {
                 item.ChangeInventory();
             }
-            GetComponent<OnColliderClickCheckpointChange>().ChangeCheckpoint();
+            if (GetComponent<OnColliderClickCheckpointChange>() != null)
+                GetComponent<OnColliderClickCheckpointChange>().ChangeCheckpoint();
         }
     }
 

@@ -9,7 +9,7 @@ public class OnColliderClickSayPhrase : MonoBehaviour, IPointerDownHandler
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        if (dialogKey == null)
+        if (string.IsNullOrEmpty(dialogKey))
         {
             foreach (DialogPhrase item in GetComponents<DialogPhrase>())
             {

@@ -16,7 +16,7 @@ void Start()
     {
         if (sounds.Count != 0)
         {
-            GameObject go = Instantiate(new GameObject());
+            GameObject go = new GameObject();
 
             go.AddComponent<SoundProcess>();
             go.GetComponent<SoundProcess>().source = go.AddComponent<AudioSource>();

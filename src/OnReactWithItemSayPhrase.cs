@@ -10,7 +10,7 @@ public class OnReactWithItemSayPhrase : MonoBehaviour, IItemReactable
     {
         if (itemKey.Equals(this.itemKey))
         {
-            if (dialogKey == null)
+            if (string.IsNullOrEmpty(dialogKey))
             {
                 foreach (DialogPhrase item in GetComponents<DialogPhrase>())
                 {

@@ -28,6 +28,7 @@ public class UIInterfaceController : MonoBehaviour
 
     private Vector3 inventoryStartPos;
 
+    [SerializeField]
     private Vector3 inventoryHidePos;
     void Awake()
     {

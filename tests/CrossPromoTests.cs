@@ -79,7 +79,8 @@ public class CrossPromoTests : GameTest
         Play("# en|ru|de|es|pt|fr|cn|icon|bundle|store id\n" +
              "Cave|Пещера||Cueva|Caverna|Grotte|洞|a.png|com.me.cave|11\n" +
              "Escape|Побег|Flucht|Fuga|Fuga|Fuite|逃|a.png|com.me.escape|12\n" +
-             "Tower|Башня|Turm|Torre|Torre|Tour|塔|b.png|com.me.tower|13\n", () => content.transform.childCount == 2);
+             "Tower|Башня|Turm|Torre|Torre|Tour|塔|b.png|com.me.tower|13\nBroken|Сломано", () => content.transform.childCount == 2);
+        Assert.Equal(3, EngineHost.Get<System.Collections.IList>(head, "appid").Count);
         Assert.True(head.scrollRect.offsetMax.y > 0);
         EngineHost.Run(1.5f);
         Assert.Equal(0, head.scrollRect.offsetMax.y);
@@ -112,6 +113,8 @@ public class CrossPromoTests : GameTest
     {
         Play(null, () => EngineHost.Log.Contains("404 Not Found"));
         Assert.Contains("404 Not Found", EngineHost.Log);
+        Assert.Equal(0, content.transform.childCount);
+        Play("# no games yet\n", () => EngineHost.Log.Contains("resultText = "));
         Assert.Equal(0, content.transform.childCount);
     }
 }

@@ -136,9 +136,11 @@ public class InventoryAndPhraseTests : GameTest
     [Fact]
     public void J12_ClickedItemFliesIntoTheInventory()
     {
-        GameObject key = null, hammer = null, door = null;
+        GameObject key = null, hammer = null, door = null, rope = null;
         Room(() =>
         {
+            rope = Thing("Rope", 0, typeof(OnColliderClickInventoryChange));
+            (rope.GetComponent<InventoryChangeObject>().key, rope.GetComponent<OnColliderClickInventoryChange>().ignoreItemPickAnimation) = ("Rope", true);
             var closet = Make("Closet", typeof(ClosetPickController)).GetComponent<ClosetPickController>();
             foreach (var (f, go) in new[] { ("leftDoor", door = Thing("Left", 5)), ("rightDoor", Thing("Right", 6)), ("item1", key = Pickup("Key")), ("item2", hammer = Pickup("Hammer")) })
                 EngineHost.Set(closet, f, go);
@@ -156,6 +158,8 @@ public class InventoryAndPhraseTests : GameTest
         Assert.Null(GameObject.Find("Sparks(Clone)"));
         Press(hammer);
         Assert.True(Inv.PlayerHasItem("Hammer") && Cp.GetLocalSceneCheckPoint("HammerTaken"));
+        Press(rope);
+        Assert.True(Inv.PlayerHasItem("Rope"));
     }
 
     [Fact]
@@ -206,7 +210,7 @@ public class InventoryAndPhraseTests : GameTest
             TakesAway(door, "Key");
             var board = Sayer("Board", "Scene11Hint2", typeof(OnReactWithItemCheckpointChange), typeof(InventoryChangeObject), typeof(HammerUsageController), typeof(OnReactWithItemSayPhrase));
             TakesAway(board, "Hammer");
-            board.GetComponent<OnReactWithItemSayPhrase>().dialogKey = "Scene11Hint2";
+            board.GetComponent<OnReactWithItemSayPhrase>().dialogKey = ""; // left blank: says its phrases
             var safe = Thing("Safe", -3, typeof(OnReactWithItemInventoryChange), typeof(MatchesAppearingAnimation));
             TakesAway(safe, "SafeKey");
             safe.GetComponent<MatchesAppearingAnimation>().auxiliaryObject = Flags(Make("Matches", typeof(LocalSceneCheckpointChangeObject)), "MatchesShown");
@@ -238,7 +242,8 @@ public class InventoryAndPhraseTests : GameTest
     public void J16_PhraseShowsForItsTimeAtMostTwice3SecondsApart()
     {
         GameObject painting = null;
-        Room(() => painting = Sayer("Painting", "Scene9Hint1", typeof(OnColliderClickSayPhrase)));
+        // with the key left blank, as the inspector saves it: says every phrase it has
+        Room(() => (painting = Sayer("Painting", "Scene9Hint1", typeof(OnColliderClickSayPhrase))).GetComponent<OnColliderClickSayPhrase>().dialogKey = "");
         Press(painting);
         Assert.Equal("Maybe the piano holds a secret.", Said);
         dialog.GetComponent<Button>().onClick.Invoke();

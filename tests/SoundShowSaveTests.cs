@@ -159,7 +159,7 @@ public class SoundShowSaveTests : GameTest
             inventory = Child("Inventory");
             inventory.transform.position = new Vector3(0, -4, 0);
             With<UIInterfaceController>(ui, "startMenuCanvas", menu, "mainCanvas", main, "pauseMenuBack", pause,
-                "fadeScreen", Child("Fade", typeof(FadeScreen)), "inventory", inventory);
+                "fadeScreen", Child("Fade", typeof(FadeScreen)), "inventory", inventory, "inventoryHidePos", new Vector3(0, 4, 0));
             background = Make("Background", typeof(ScreenResizer));
         });
         EngineHost.RegisterScene("Comics", () =>
@@ -178,7 +178,7 @@ public class SoundShowSaveTests : GameTest
         controller.HideMenuCanvas();
         Assert.False(menu.activeSelf);
         controller.MoveInventoryUp();
-        Assert.NotEqual(new Vector3(0, -4, 0), inventory.transform.position);
+        Assert.Equal(new Vector3(0, 4, 0), inventory.transform.position);
         controller.MoveInventoryDefault();
         Assert.Equal(new Vector3(0, -4, 0), inventory.transform.position);
 
@@ -232,6 +232,10 @@ public class SoundShowSaveTests : GameTest
             Assert.Equal(2, fired);
             Assert.Equal(new Vector3(1, 2, 0), drawer.transform.position);
             Assert.Equal(30f, drawer.transform.eulerAngles.z, 3);
+            drawer.GetComponent<AnimationOnClick>().OnPointerDown(null);
+            drawer.transform.position = new Vector3(3, 0, 0);
+            EngineHost.Run(1.1f);
+            Assert.Equal(new Vector3(3, 0, 0), drawer.transform.position);
         }
         finally { EngineHost.SetDataPath(shipped); }
     }

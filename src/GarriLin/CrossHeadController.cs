@@ -207,9 +207,9 @@ namespace GarriLin
                 textFromWWW = RemoveComments(textFromWWW);
                 Debug.Log("resultText = " + textFromWWW);
 
-                // The finish flag is only tested after a full set of ten calls, so the text must
-                // hold whole records: names in en, ru, de, es, pt, fr, cn order, then icon file,
-                // bundle id and store id.
+                // Each record holds names in en, ru, de, es, pt, fr, cn order, then icon file,
+                // bundle id and store id. Once the data ends the rest of the set adds nothing, so a
+                // partial last record gets no store id and no row.
                 while (!deserializeFinished)
                 {
                     AddNextPart(appName_en);
@@ -293,11 +293,15 @@ namespace GarriLin
 
         /// <summary>
         /// Takes one field from the front of textFromWWW: up to the first | if it precedes the
-        /// first newline, else up to the newline, and removes the delimiter too. For "A|B\nC\n"
-        /// successive calls give "A", "B", "C", then set the finish flag.
+        /// first newline, else up to the newline (text with none gets one at its end), and removes
+        /// the delimiter too. For "A|B\nC" successive calls give "A", "B", "C", then set the
+        /// finish flag; calls after that add nothing.
         /// </summary>
         void AddNextPart(List<string> list)
         {
+            if (deserializeFinished) return;
+
+            if (!textFromWWW.Contains("\n")) textFromWWW += "\n";
             int separatorIndex = textFromWWW.IndexOf("|");
             int lineEndIndex = textFromWWW.IndexOf("\n");
 

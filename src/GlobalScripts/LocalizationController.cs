@@ -106,7 +106,7 @@ namespace GlobalScripts
                     lang = "no";
                     break;
                 case SystemLanguage.Faroese:
-                    lang = "fa";
+                    lang = "fo";
                     break;
                 case SystemLanguage.Polish:
                     lang = "pl";
