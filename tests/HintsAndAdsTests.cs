@@ -291,10 +291,12 @@ public class HintsAndAdsTests : GameTest
         GameObject picture = null;
         Room("Scene4Hall", () =>
         {
+            // the controller, with the hint button under it, starts before the button
+            var c = Make("HintChange", typeof(Scene4HintChangeController)).GetComponent<Scene4HintChangeController>();
             h = Hint<Scene4Hint>("arrowsParent", "Scene4Hint2", "Scene4Hint4");
             EngineHost.Set(h, "hintPicture", picture = Anim("HintPicture", "Blink"));
             o = "Item1 Item2 Obj3 Obj3Out PictIn PictOut ToBox OutBox".Split(' ').Select((n, i) => i < 2 ? Pick(n) : View(n)).ToArray();
-            Controller<Scene4HintChangeController>(h, o);
+            (c.changeHintObjects, c.hintButton, h.transform.parent) = (o.ToList(), h.gameObject, c.transform);
         });
         Tap(h);
         win.YesButton();

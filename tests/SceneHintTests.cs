@@ -251,14 +251,15 @@ public class SceneHintTests : GameTest
         React(0);
         Ask(hint);
         Shown(arrows, "Scene8Hint2");
-        for (int i = 0; i < 3; i++) door.AddClick('Q');
-        Ask(hint);
-        Assert.Equal("The toys in this room seem to be arranged on purpose.", said.text);
         dolls.CheckDolls();
         Assert.False(On(hint));
         Press(4);
         Ask(hint);
         Shown(arrows, "Scene8Hint3");
+        for (int i = 0; i < 3; i++) door.AddClick('Q');
+        Press(7); // back from the alphabet to the right side
+        Ask(hint);
+        Assert.Equal("The toys in this room seem to be arranged on purpose.", said.text);
         React(3);
         Assert.False(On(hint));
         Press(5);

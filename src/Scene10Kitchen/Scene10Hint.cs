@@ -83,6 +83,7 @@ namespace Scene10Kitchen
 
         private void ShowArrowAnim(AnimationClip clip)
         {
+            timer = 0;
             timerActive = true;
             arrowsParent.SetActive(true);
             arrowsParent.GetComponent<Animation>().clip = clip;

@@ -95,6 +95,7 @@ namespace Scene11Loft
 
         private void ShowArrowAnim(AnimationClip clip)
         {
+            timer = 0f;
             timerActive = true;
             arrowsParent.SetActive(true);
             arrowsParent.GetComponent<Animation>().clip = clip;

@@ -76,6 +76,7 @@ namespace Scene11Loft
             {
                 wrenchAnim.clip = wrenchAnim.GetClip("WrenchAnimDeactive");
                 wrenchActive = false;
+                transform.parent.GetComponent<RobotGameStateController>().SwitchOffOther -= DeactivateCollider;
                 transform.parent.GetComponent<RobotGameStateController>().SwitchOffOther += DeactivateCollider;
                 transform.parent.GetComponent<RobotGameStateController>().SwitchOnOther();
                 wrenchAnim.Play();
@@ -105,7 +106,7 @@ namespace Scene11Loft
         {
             currentAngle = transform.localRotation.eulerAngles.z;
             // A left step adds 36 degrees and counts down, so from 1 it wraps to 10.
-            targetAngle = currentAngle + 36;
+            targetAngle = targetAngle + 36;
             currentNumber--;
             if (currentNumber <= 0) currentNumber = 10;
             transform.parent.GetComponent<RobotGameStateController>().CheckState();
@@ -114,7 +115,7 @@ namespace Scene11Loft
         public void RotateRight()
         {
             currentAngle = transform.localRotation.eulerAngles.z;
-            targetAngle = currentAngle - 36;
+            targetAngle = targetAngle - 36;
             currentNumber++;
             // A right step subtracts 36 degrees and counts up, so from 10 it wraps to 1.
             if (currentNumber >= 11) currentNumber = 1;
@@ -139,7 +140,7 @@ namespace Scene11Loft
             int rndNumber = Random.Range(0, 4);
             float rndAngle = rndNumber * 36;
             currentAngle = transform.localRotation.eulerAngles.z;
-            targetAngle = currentAngle + rndAngle;
+            targetAngle = targetAngle + rndAngle;
             currentNumber -= rndNumber;
             if (currentNumber <= 0) currentNumber = 10 + currentNumber;
         }

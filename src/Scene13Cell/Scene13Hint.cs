@@ -81,6 +81,7 @@ namespace Scene13Cell
 
         private void ShowArrowAnim(AnimationClip clip)
         {
+            timer = 0f;
             timerActive = true;
             arrowsParent.SetActive(true);
             arrowsParent.GetComponent<Animation>().clip = clip;

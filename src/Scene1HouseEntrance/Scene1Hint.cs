@@ -63,6 +63,7 @@ namespace Scene1HouseEntrance
 
         void ShowArrowAnim(AnimationClip clip)
         {
+            timer = 0;
             timerActive = true;
             arrow.SetActive(true);
             arrow.GetComponent<Animation>().clip = clip;

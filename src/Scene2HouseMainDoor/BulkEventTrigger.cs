@@ -38,7 +38,7 @@ namespace Scene2HouseMainDoor
         {
             if (sounds.Count != 0)
             {
-                GameObject source = Instantiate(new GameObject());
+                GameObject source = new GameObject();
                 source.AddComponent<SoundProcess>();
                 source.GetComponent<SoundProcess>().source = source.AddComponent<AudioSource>();
                 source.GetComponent<SoundProcess>().clipList = sounds;

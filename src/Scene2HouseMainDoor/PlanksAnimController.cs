@@ -45,7 +45,7 @@ namespace Scene2HouseMainDoor
 
         public void PlaySound(AudioClip sound)
         {
-            GameObject source = Instantiate(new GameObject());
+            GameObject source = new GameObject();
 
             source.AddComponent<AudioSource>();
             source.GetComponent<AudioSource>().clip = sound;

@@ -61,6 +61,7 @@ namespace Scene2HouseMainDoor
 
         void ShowArrowAnim(AnimationClip clip)
         {
+            timer = 0;
             timerActive = true;
             arrow.SetActive(true);
             arrow.GetComponent<Animation>().clip = clip;

@@ -72,6 +72,7 @@ namespace Scene3Bathroom
 
         void ShowArrowAnim(AnimationClip clip)
         {
+            timer = 0;
             timerActive = true;
             arrowsParent.SetActive(true);
             arrowsParent.GetComponent<Animation>().clip = clip;

@@ -15,7 +15,7 @@ namespace Scene4Hall
         {
             get
             {
-                return hintSubnumber;
+                return PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint");
             }
             set
             {

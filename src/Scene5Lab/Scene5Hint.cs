@@ -14,7 +14,7 @@ namespace Scene5Lab
 
         public int HintSubnumber
         {
-            get => hintSubnumber;
+            get => PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint");
             set
             {
                 PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "Hint", value);
@@ -67,6 +67,7 @@ namespace Scene5Lab
 
         private void ShowArrowAnim(AnimationClip clip)
         {
+            timer = 0;
             timerActive = true;
             arrowsParent.SetActive(true);
             arrowsParent.GetComponent<Animation>().clip = clip;

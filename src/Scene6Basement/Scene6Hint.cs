@@ -20,7 +20,7 @@ namespace Scene6Basement
 
         public int HintSubnumber
         {
-            get => hintSubnumber;
+            get => PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint");
             set
             {
                 PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "Hint", value);
@@ -82,6 +82,7 @@ namespace Scene6Basement
         
         private void ShowArrowAnim(AnimationClip clip)
         {
+            timer = 0;
             timerActive = true;
             arrowsParent.SetActive(true);
             arrowsParent.GetComponent<Animation>().clip = clip;

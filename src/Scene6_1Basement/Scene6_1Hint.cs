@@ -12,7 +12,7 @@ namespace Scene6_1Basement
         
         public int HintSubnumber
         {
-            get => hintSubnumber;
+            get => PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint");
             set
             {
                 PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "Hint", value);
@@ -59,6 +59,7 @@ namespace Scene6_1Basement
         
         private void ShowArrowAnim(AnimationClip clip)
         {
+            timer = 0;
             timerActive = true;
             arrowsParent.SetActive(true);
             arrowsParent.GetComponent<Animation>().clip = clip;

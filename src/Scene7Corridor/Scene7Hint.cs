@@ -74,6 +74,7 @@ namespace Scene7Corridor
 
 		private void ShowArrowAnim(AnimationClip clip)
 		{
+			timer = 0;
 			timerActive = true;
 			arrowsParent.SetActive(true);
 			arrowsParent.GetComponent<Animation>().clip = clip;

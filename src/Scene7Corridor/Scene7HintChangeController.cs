@@ -98,7 +98,7 @@ namespace Scene7Corridor
 		public void ToBook()
 		{
 			hintButton.GetComponent<Scene7Hint>().HideArrow();
-			hintButton.GetComponent<Scene7Hint>().HintSubnumber = 1;
+			hintButton.GetComponent<Scene7Hint>().HintSubnumber = Math.Max(1, hintButton.GetComponent<Scene7Hint>().HintSubnumber);
 		}
 		//Кнопка не на книгу
 		public void OutBook()
@@ -106,7 +106,7 @@ namespace Scene7Corridor
 			hintButton.GetComponent<Scene7Hint>().HideArrow();
 			if (bookOpened)
 			{
-				hintButton.GetComponent<Scene7Hint>().HintSubnumber = 2;
+				hintButton.GetComponent<Scene7Hint>().HintSubnumber = Math.Max(2, hintButton.GetComponent<Scene7Hint>().HintSubnumber);
 			}
 			else
 			{

@@ -16,7 +16,7 @@ namespace Scene8ChidrensRoom
 		{
 			get
 			{
-				return hintSubnumber;
+				return PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint");
 			}
 			set
 			{
@@ -71,6 +71,7 @@ namespace Scene8ChidrensRoom
 
 		void ShowArrowAnim(AnimationClip clip)
 		{
+			timer = 0;
 			timerActive = true;
 			arrowsParent.SetActive(true);
 			arrowsParent.GetComponent<Animation>().clip = clip;

@@ -83,7 +83,8 @@ namespace Scene8ChidrensRoom
 			hintButton.GetComponent<Scene8Hint>().HideArrow();
 			if (pazzleSolved && hintButton.GetComponent<Scene8Hint>().HintSubnumber != 4)
             {
-				hintButton.GetComponent<Scene8Hint>().HintSubnumber = 2;
+				if (hintButton.GetComponent<Scene8Hint>().HintSubnumber != 3)
+					hintButton.GetComponent<Scene8Hint>().HintSubnumber = 2;
 				hintButton.SetActive(true);
 			}
             else

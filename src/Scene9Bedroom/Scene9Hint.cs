@@ -16,7 +16,7 @@ namespace Scene9Bedroom
         {
             get
             {
-                return hintSubnumber;
+                return PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint");
             }
         
             set
@@ -80,6 +80,7 @@ namespace Scene9Bedroom
     
         void ShowArrowAnim(AnimationClip clip)
         {
+            timer = 0;
             timerActive = true;
             arrowsParent.SetActive(true);
             arrowsParent.GetComponent<Animation>().clip = clip;
