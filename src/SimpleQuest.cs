@@ -21,8 +21,8 @@ public class SimpleQuest : MonoBehaviour
                 instance = FindObjectOfType<SimpleQuest>();
                 if (instance == null)
                 {
-                    GameObject SimpleQuest = new GameObject("SimpleQuest");
-                    instance = SimpleQuest.AddComponent<SimpleQuest>();
+                    GameObject singletonObject = new GameObject("SimpleQuest");
+                    instance = singletonObject.AddComponent<SimpleQuest>();
                 }
                 return instance;
             }

@@ -13,10 +13,10 @@ namespace GlobalScripts
         /// </summary>
         public void StartNewGame()
         {
-            int userAd = PlayerPrefs.GetInt("FirstLaunch");
+            int firstLaunch = PlayerPrefs.GetInt("FirstLaunch");
             int ratePressed = PlayerPrefs.GetInt("RatePressed");
             PlayerPrefs.DeleteAll();
-            PlayerPrefs.SetInt("FirstLaunch", userAd);
+            PlayerPrefs.SetInt("FirstLaunch", firstLaunch);
             PlayerPrefs.SetInt("RatePressed", ratePressed);
             UIInterfaceController.Instance.HideMenuCanvas();
             SimpleQuest.Instance.Inventory.RemoveAllItems();

@@ -16,10 +16,10 @@ namespace Scene11Loft
         {
             anim = GetComponent<Animation>();
             anim.Play();
-            StartCoroutine(StripperProcess());
+            StartCoroutine(ChuckProcess());
         }
 
-        private IEnumerator StripperProcess()
+        private IEnumerator ChuckProcess()
         {
             while (anim.isPlaying)
             {
