@@ -10,7 +10,7 @@ public class AfterAutoAnimationSoundPlay : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        if (GetComponent<Animation>() != null && GetComponent<Animation>().playAutomatically == true)
+        if (GetComponent<Animation>() != null && GetComponent<Animation>().playAutomatically)
         {
             StartCoroutine(SoundProcess());
         }

@@ -69,10 +69,9 @@ public class AnimationOnClick : MonoBehaviour, IPointerDownHandler
             {
                 if (item.sceneName == SceneManager.GetActiveScene().name)
                 {
-                    SaveItemState temp = item;
-                    gameObject.transform.position = new Vector3(temp.Xposition, temp.Yposition, temp.Zposition);
-                    gameObject.transform.rotation = Quaternion.Euler(temp.Xrotation, temp.Yrotation, temp.Zrotation);
-                    animationPlayed = temp.animationPlayed;
+                    gameObject.transform.position = new Vector3(item.Xposition, item.Yposition, item.Zposition);
+                    gameObject.transform.rotation = Quaternion.Euler(item.Xrotation, item.Yrotation, item.Zrotation);
+                    animationPlayed = item.animationPlayed;
                     return;
                 }
             }
@@ -84,7 +83,7 @@ public class AnimationOnClick : MonoBehaviour, IPointerDownHandler
         XmlSerializer serializer = new XmlSerializer(typeof(SaveItemDatabase));
         SaveItemState stateToSave = new SaveItemState();
 
-        stateToSave.itemName = this.gameObject.name;
+        stateToSave.itemName = gameObject.name;
         stateToSave.sceneName = SceneManager.GetActiveScene().name;
 
         stateToSave.Xposition = transform.position.x;

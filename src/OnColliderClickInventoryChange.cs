@@ -67,9 +67,9 @@ public class OnColliderClickInventoryChange : MonoBehaviour, IPointerDownHandler
                 item.ChangeInventory();
         }
 
-        if (this.GetComponent<OnColliderClickCheckpointChange>() != null)
+        if (GetComponent<OnColliderClickCheckpointChange>() != null)
         {
-            this.GetComponent<OnColliderClickCheckpointChange>().ChangeCheckpoint();
+            GetComponent<OnColliderClickCheckpointChange>().ChangeCheckpoint();
         }
 
         if (onPickAnimationFinish != null)

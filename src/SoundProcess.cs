@@ -24,7 +24,7 @@ public class SoundProcess : MonoBehaviour
 
         if (!blockDestroying)
         {
-            Destroy(this.gameObject);
+            Destroy(gameObject);
         }
     }
 }

@@ -98,13 +98,13 @@ namespace GarriLin
 					headController.activeElement.GetComponent<CrossElementController>().IconPress();
 				}
 
-				headController.GetComponent<CrossHeadController>().activeElement = gameObject;
+				headController.activeElement = gameObject;
 				infoPanel.GetComponent<TweenPosition>().Play();
 			}
 			else
 			{
 				infoPanel.GetComponent<TweenPosition>().PlayReverse();
-				headController.GetComponent<CrossHeadController>().activeElement = null;
+				headController.activeElement = null;
 			}
 
 			// The flip comes after either branch, and the click sound plays on both open and

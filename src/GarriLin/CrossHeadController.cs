@@ -235,8 +235,7 @@ namespace GarriLin
                         yield return iconWWW;
                         Sprite sprite = Sprite.Create(iconWWW.texture, new Rect(0, 0, iconWWW.texture.width, iconWWW.texture.height), new Vector2(0, 0));
 
-                        GameObject crossElem;
-                        crossElem = Instantiate(crossElement, contentList.transform) as GameObject;
+                        GameObject crossElem = Instantiate(crossElement, contentList.transform);
 
                         // Otherwise each new row goes before the earlier ones, at the top of the
                         // layout.

@@ -46,7 +46,7 @@ namespace GlobalScripts
 
         private void Start()
         {
-            for (int i = 0; i < System.Enum.GetValues(typeof(Hints)).Length; i++)
+            for (int i = 0; i < Enum.GetValues(typeof(Hints)).Length; i++)
             {
                 if (PlayerPrefs.GetInt("HintButton" + i) == 1)
                 {
@@ -140,7 +140,7 @@ namespace GlobalScripts
         /// </summary>
         public void DeactivateAllHints()
         {
-            foreach (Hints item in System.Enum.GetValues(typeof(Hints)))
+            foreach (Hints item in Enum.GetValues(typeof(Hints)))
             {
                 DeactivateButtons(item);
             }

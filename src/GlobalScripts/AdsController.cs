@@ -15,7 +15,7 @@ namespace GlobalScripts
         InterstitialAd interstitialAdObj;
         BannerView bannerAdObj;
 
-        [UnityEngine.HideInInspector]
+        [HideInInspector]
         public bool blockCounter;
 
         bool interstitialIsCooldowning;

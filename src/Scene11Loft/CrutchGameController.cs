@@ -30,16 +30,16 @@ namespace Scene11Loft
 
         private void OnEnable()
         {
-            GlobalScripts.AdsDialogWindow.Instance.onDialogOpen = null;
-            GlobalScripts.AdsDialogWindow.Instance.onDialogClose = null;
-            GlobalScripts.AdsDialogWindow.Instance.onDialogOpen += ButtonsColliderDeactivate;
-            GlobalScripts.AdsDialogWindow.Instance.onDialogClose += ButtonsColliderActivate;
+            AdsDialogWindow.Instance.onDialogOpen = null;
+            AdsDialogWindow.Instance.onDialogClose = null;
+            AdsDialogWindow.Instance.onDialogOpen += ButtonsColliderDeactivate;
+            AdsDialogWindow.Instance.onDialogClose += ButtonsColliderActivate;
         }
 
         private void OnDisable()
         {
-            GlobalScripts.AdsDialogWindow.Instance.onDialogOpen = null;
-            GlobalScripts.AdsDialogWindow.Instance.onDialogClose = null;
+            AdsDialogWindow.Instance.onDialogOpen = null;
+            AdsDialogWindow.Instance.onDialogClose = null;
             StopCrutchAnimation();
         }
 

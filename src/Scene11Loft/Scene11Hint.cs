@@ -22,10 +22,10 @@ namespace Scene11Loft
         private GameObject hintController;
 
         /// <summary>
-        /// This hides the base member. Reads always go to PlayerPrefs, so callers see the stored
+        /// Reads always go to PlayerPrefs, so callers see the stored
         /// stage, and writes also refresh the cached field that ShowHint uses.
         /// </summary>
-        public new int HintSubnumber { get => PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint"); set { PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "Hint", value); hintSubnumber = value; } }
+        public int HintSubnumber { get => PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint"); set { PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "Hint", value); hintSubnumber = value; } }
 
         // Start is called before the first frame update
         protected override void Start()

@@ -22,7 +22,7 @@ namespace Scene12_Fall
             StartCoroutine(FallProcess());
         }
 
-        System.Collections.IEnumerator FallProcess()
+        IEnumerator FallProcess()
         {
             while(GetComponent<Animation>().isPlaying)
             {

@@ -25,7 +25,7 @@ namespace Scene13Cell
         /// Reads go to PlayerPrefs every time. Writes also refresh the cached hintSubnumber that
         /// ShowHint switches on, which is otherwise loaded only in Start.
         /// </summary>
-        public new int HintSubnumber { get => PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint"); set { PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "Hint", value); hintSubnumber = value; } }
+        public int HintSubnumber { get => PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint"); set { PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "Hint", value); hintSubnumber = value; } }
 
         // Start is called before the first frame update
         protected override void Start()

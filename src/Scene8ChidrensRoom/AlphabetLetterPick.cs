@@ -9,7 +9,7 @@ namespace Scene8ChidrensRoom
 
 		private void OnMouseDown()
 		{
-			GameObject temp = Instantiate((transform.parent).GetComponent<AlphabetDoorClickCounter>().smokeParticles, transform);
+			GameObject temp = Instantiate(transform.parent.GetComponent<AlphabetDoorClickCounter>().smokeParticles, transform);
 			temp.AddComponent<DestroyAfterTime>();
 			temp.GetComponent<DestroyAfterTime>().Init(1);
 			transform.parent.GetComponent<AlphabetDoorClickCounter>().AddClick(letter);

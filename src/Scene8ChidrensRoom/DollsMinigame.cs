@@ -51,7 +51,7 @@ namespace Scene8ChidrensRoom
 			{
 				foreach (DollSlot slot in GetComponentsInChildren<DollSlot>())
 				{
-					slot.GetComponent<DollSlot>().DollsZoomOut();
+					slot.DollsZoomOut();
 				}
 				for (int i = 0; i < transform.childCount; i++)
 				{
@@ -63,7 +63,7 @@ namespace Scene8ChidrensRoom
 			{
 				foreach (DollSlot slot in GetComponentsInChildren<DollSlot>())
 				{
-					slot.GetComponent<DollSlot>().DollsZoomIn();
+					slot.DollsZoomIn();
 				}
 				for (int i = 0; i < transform.childCount; i++)
 				{
