@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 using static UnityEngine.EngineHost;
 
-public class PuzzleTests2 : GameTest
+public class BedroomToCellPuzzleTests : GameTest
 {
     static AudioClip Clip() => AudioClip.Create("s", 100, 1, 100, false); // 1 s
     static Vector3 V(float x, float y) => new Vector3(x, y, 0);

@@ -14,7 +14,7 @@ using Xunit;
 using static UnityEngine.EngineHost;
 using T = System.Type;
 
-public class PuzzleTests1 : GameTest
+public class MainDoorToNurseryPuzzleTests : GameTest
 {
     static void Room(string scene, System.Action build, params string[] items)
     {
