@@ -37,7 +37,7 @@ namespace Scene11Loft
         {
             for (int i = 0; i < toggleList.Count; i++)
             {
-                if (toggleList[i].GetComponent<ToggleButton>().currentNumber != correctNumbers[i])
+                if (toggleList[i].currentNumber != correctNumbers[i])
                 {
                     return;
                 }
