@@ -106,6 +106,8 @@ public class SceneHintTests : GameTest
         var blur = new Material();
         Action build = () =>
         {
+            // the controller starts before the button
+            var c = Make("HintController", typeof(Scene6HintChangeController)).GetComponent<Scene6HintChangeController>();
             hint = Hint<Scene6Hint>(arrows = Arrows("Scene6", 2));
             var b = Make("Blur", typeof(BlurController)).GetComponent<BlurController>();
             wall = Make("Wall", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
@@ -123,7 +125,7 @@ public class SceneHintTests : GameTest
             EngineHost.Set(hint, "poisonObject", poison);
             EngineHost.Set(hint, "wildGuyController", w);
             C<OnReactWithItemCheckpointChange>();
-            Ctrl<Scene6HintChangeController>(hint);
+            (c.changeHintObjects, c.hintButton) = (objs, hint.gameObject);
         };
         Room("Scene6", build);
         EngineHost.Run(2.9f);
@@ -143,6 +145,10 @@ public class SceneHintTests : GameTest
         Pick("Hammer");
         Assert.False(arrows.activeSelf);
         Ask(hint);
+        Shown(arrows, "Scene6Hint2");
+        Room("Scene6", build);
+        Assert.True(On(hint));
+        Ask(hint, true);
         Shown(arrows, "Scene6Hint2");
         Pick("Meat");
         Ask(hint);

@@ -20,7 +20,7 @@ namespace Scene6Basement
 
         public int HintSubnumber
         {
-            get => PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "Hint");
+            get => hintSubnumber;
             set
             {
                 PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "Hint", value);
